@@ -1,0 +1,79 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Hidden test input. A number sets the level, or adds coins when above 200; any text that does not
+/// parse is treated as a country code.
+/// </summary>
+public class cheluetest : MonoBehaviour
+{
+    public Text t;
+    public void button()
+    {
+        string str = t.text;
+        t.text = string.Empty;
+        str = str.Trim();
+        try
+        {
+            int num = int.Parse(str);
+            // Only values below 10 reset "usertype4_0"; 10 to 19 change nothing here. Values of 20
+            // and up are logged as a version, for example 45 becomes 4.5.
+            if (num < 20)
+            {
+                if (num < 10)
+                {
+                    PlayerPrefs.SetInt("usertype4_0", 0);
+                }
+            }
+            else
+            {
+                float d = num / 10.0f;
+                testEvent.Gaevent("版本:" + d.ToString());
+            }
+            if (num > 200)
+            {
+                scjinbi.single.addcoin(num);
+            }
+            else {
+                cross.model.LevelManager.SetLatestLevel(num);
+            }
+        }
+        catch {
+            PlayerPrefs.SetString("Contry", str.ToLower());
+            testEvent.Gaevent("国家:" + str.ToLower());
+            // Off-device and outside test mode, only the country is stored; no test groups are
+            // rolled.
+            if (ShareClass.IfNotAndroid() && (!ShareClass.TestMode))
+            {
+                return;
+            }
+            PlayerPrefs.DeleteKey("discounttype4_6");
+            // kk is 0 to 99, so kk % 4 gives groups 0 to 3 that are close to even.
+            int kk = Random.Range(0, 100);
+            if (NewCelue.single.IsTestWordContry())
+            {
+                int aa = kk % 4;
+                PlayerPrefs.SetInt("wordtest4_8", aa);
+            }
+           
+            if (str.ToLower() == "in")
+            {
+                PlayerPrefs.DeleteKey("discounthinttime4_4");
+                int aa = kk % 2;
+                PlayerPrefs.SetInt("discounttype4_6", aa);
+                kk = Random.Range(0, 1000);
+                aa = kk % 4;
+                PlayerPrefs.SetInt("indiatest4_7", aa);
+            }
+        
+            if (str.ToLower() == "ca" || str.ToLower() == "gb")
+            {
+                kk = Random.Range(0, 1000);
+                int aa = kk % 2;
+                PlayerPrefs.SetInt("testluckwheel4_7", aa);
+            }
+       
+        }
+
+    }
+}
