@@ -16,6 +16,8 @@ public class Splash : MonoBehaviour {
 	public GameObject[] obj ;
 	public Image bjim;
 
+	public string server = "http://203.0.113.10";
+
     void Awake () {
         cross.model.CommonDataManager.AddGameOpenCount();
         cross.analytice.AnalyticeManager.LogPurchaseCount(cross.model.CommonDataManager.GetPurchasedCount());
@@ -70,9 +72,9 @@ public class Splash : MonoBehaviour {
 
 		WWW www=null;
 		if (ShareClass.TestMode) {
-			www = new WWW ("http://203.0.113.10/WordServer/newcross.json");
+			www = new WWW (server + "/WordServer/newcross.json");
 		} else {
-			www = new WWW ("http://203.0.113.10/WordServer/newcross.json");
+			www = new WWW (server + "/WordServer/newcross.json");
 		}
 		yield return zbUtil.MonoBeahaviorUtil.DoHttpRequest(this,www,(success)=>{
 

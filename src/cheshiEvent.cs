@@ -16,6 +16,7 @@ public class cheshiEvent : MonoBehaviour
 
     void Start()
     {
+        testEvent.cheshi = this;
         if (!ShareClass.TestMode)
         {
             gameObject.SetActive(false);
