@@ -19,16 +19,10 @@ namespace Language {
 
 		public static readonly LanguageService Instance = new LanguageService ();
 
-		LanguageInfo language;
-
 		Dictionary<string, string> strings = new Dictionary<string, string> ();
 
 		public LanguageInfo Language {
-			get{
-				return language;
-			}
 			set{
-				language = value;
 				strings.Clear ();
 				string text = Resources.Load<TextAsset> (value.name + "/strings").text;
 				foreach (string line in text.Split (new char[]{ '\r', '\n' }, System.StringSplitOptions.RemoveEmptyEntries)) {
