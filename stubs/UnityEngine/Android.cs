@@ -93,11 +93,8 @@ namespace UnityEngine
     /// <summary>A C# listener for a Java interface: Invoke calls its method of that name.</summary>
     public class AndroidJavaProxy
     {
-        public readonly string javaInterface;
-
         public AndroidJavaProxy(string javaInterface)
         {
-            this.javaInterface = javaInterface;
         }
 
         public virtual object Invoke(string methodName, object[] args)

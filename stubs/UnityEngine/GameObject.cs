@@ -39,7 +39,7 @@ namespace UnityEngine
         /// <summary>As in Unity: Awake runs at once, Start on the next frame.</summary>
         public T AddComponent<T>() where T : Component, new()
         {
-            T component = new T { gameObject = this, name = name };
+            T component = new T { gameObject = this };
             if (component is MonoBehaviour behaviour)
             {
                 behaviour.Send("Awake");

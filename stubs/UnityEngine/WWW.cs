@@ -47,7 +47,6 @@ namespace UnityEngine
     public class AsyncOperation
     {
         readonly string scene;
-        bool allow = true;
 
         internal AsyncOperation(string scene)
         {
@@ -59,10 +58,8 @@ namespace UnityEngine
         /// <summary>The scene counts as loaded, and is logged, once activation is allowed.</summary>
         public bool allowSceneActivation
         {
-            get { return allow; }
             set
             {
-                allow = value;
                 if (value && !isDone)
                 {
                     isDone = true;
