@@ -6,13 +6,13 @@ public class ReadChapter : MonoBehaviour {
     public static List<String> pagename = new List<string>();
     public static List<String> packname = new List<string>();
     static string[] Langue= {
-        "English\\English_chapter",
-        "German\\de_chapters",
-        "French\\fr_chapters",
-        "Italy\\it_chapters",
-        "Spain\\es_chapters",
-        "Holland\\nl_chapters",
-        "Denmark\\dk_chapters",
+        "English/English_chapter",
+        "German/de_chapters",
+        "French/fr_chapters",
+        "Italy/it_chapters",
+        "Spain/es_chapters",
+        "Holland/nl_chapters",
+        "Denmark/dk_chapters",
     };
     public static void read() {
 

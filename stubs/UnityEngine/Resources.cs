@@ -31,14 +31,14 @@ namespace UnityEngine
     {
         static string Folder(string path)
         {
-            return Path.Combine(AppContext.BaseDirectory, "Resources", path.Replace('\\', '/'));
+            return Path.Combine(AppContext.BaseDirectory, "Resources", path);
         }
 
-        /// <summary>The asset at path, named without its extension; null when there is none.</summary>
+        /// <summary>The asset at path, named without its extension with forward slashes; null when there is none.</summary>
         public static Object Load(string path)
         {
-            string name = Path.GetFileName(path.Replace('\\', '/'));
-            return LoadAll<Object>(Path.GetDirectoryName(path.Replace('\\', '/')))
+            string name = Path.GetFileName(path);
+            return LoadAll<Object>(Path.GetDirectoryName(path))
                 .FirstOrDefault(asset => asset.name == name);
         }
 
