@@ -34,7 +34,7 @@ namespace UnityEngine
             return Path.Combine(AppContext.BaseDirectory, "Resources", path);
         }
 
-        /// <summary>The asset at path, named without its extension with forward slashes; null when there is none.</summary>
+        /// <summary>The asset at path (forward slashes, no extension); null when there is none.</summary>
         public static Object Load(string path)
         {
             string name = Path.GetFileName(path);
