@@ -59,7 +59,7 @@ namespace Server.Data {
 
 namespace zbUtil {
 
-	public class MonoBeahaviorUtil {
+	public class MonoBehaviourUtil {
 
 		/// <summary>
 		/// Waits for the request, then calls back with whether it succeeded.

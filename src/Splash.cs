@@ -76,7 +76,7 @@ public class Splash : MonoBehaviour {
 		} else {
 			www = new WWW (server + "/WordServer/newcross.json");
 		}
-		yield return zbUtil.MonoBeahaviorUtil.DoHttpRequest(this,www,(success)=>{
+		yield return zbUtil.MonoBehaviourUtil.DoHttpRequest(this,www,(success)=>{
 
 			string updateText = string.Empty;
 
