@@ -46,9 +46,9 @@ public class ShareClass {
 	public const string HARDLEVELSLECTTIME4_6="hardlevelslecttime4_6";
 	public const string DISCOUNTTYPE4_6="discounttype4_6";
 
-	static DelSendMsg mr;
-	static DelSendMsg ms;
-	static DelSendMsg mt;
+	static DelSendMsg adbtnHandlers;
+	static DelSendMsg fbbtnHandlers;
+	static DelSendMsg changeHandlers;
 
 	private static int languenow=0;
 	public static string[] languestr = {
@@ -183,9 +183,9 @@ public class ShareClass {
 		}
 
 		string FacebookId = PlayerPrefs.GetString (ShareClass.FACEBOOK_ID);
-		string limge = Getlanguage;
+		string levelLanguage = Getlanguage;
 		string VRes = Screen.width + "X" + Screen.height;
-		string IMei = SystemInfo.operatingSystem;
+		string androidVersion = SystemInfo.operatingSystem;
 		string IModel = SystemInfo.deviceModel;
 		string Version = Application.version;
 		string contentStr = string.Empty;	
@@ -195,7 +195,7 @@ public class ShareClass {
 		}
 		contentStr += string.Format("{0}{1}FBID:{2}{1}Android Version:{3}{1}Model:{4}{1}Screen:{5}{1}Level Language:{6}{1}Level:{7}{1}App Version:{8}",
 			Language.LanguageService.Instance.GetStringByKey("ContactContent",string.Empty),
-			System.Environment.NewLine,FacebookId,IMei,IModel,VRes,limge,mGuan,Version);
+			System.Environment.NewLine,FacebookId,androidVersion,IModel,VRes,levelLanguage,mGuan,Version);
 
 		AndroidShare.SendEmail (new string[]{"support@wordgame.example"},"Game Support"
 			, contentStr
@@ -260,39 +260,39 @@ public class ShareClass {
 
 	public static event DelSendMsg AdbtnEvent{
 		add {
-			mr += value;
+			adbtnHandlers += value;
 		}
 		remove {
-			mr -= value;
+			adbtnHandlers -= value;
 		}
 	}
 
 	public static void adevent(){
-		if (mr != null) {
-			mr ();
+		if (adbtnHandlers != null) {
+			adbtnHandlers ();
 		}
 	}
 
 	public static event DelSendMsg FbbtnEvent{
 		add {
-			ms += value;
+			fbbtnHandlers += value;
 		}
 		remove {
-			ms -= value;
+			fbbtnHandlers -= value;
 		}
 	}
 
 	public static void fbbtnPosition(){
-		if (ms != null) {
-			ms ();
+		if (fbbtnHandlers != null) {
+			fbbtnHandlers ();
 		}
 	}
 	public static event DelSendMsg changeEvent{
 		add {
-			mt += value;
+			changeHandlers += value;
 		}
 		remove {
-			mt -= value;
+			changeHandlers -= value;
 		}
 	}
 
@@ -308,9 +308,9 @@ public class ShareClass {
 				languestr[value]);
 			MySprite.initLangue ();	
 
-			if (mt != null) {
+			if (changeHandlers != null) {
 
-				mt ();
+				changeHandlers ();
 			}
 		} 
 	}
@@ -346,9 +346,9 @@ public class ShareClass {
 	public static void loginGx(){
 
 
-		if (mt != null) {
+		if (changeHandlers != null) {
 
-			mt ( );
+			changeHandlers ( );
 		}
 
 	}
