@@ -22,7 +22,7 @@ public class cheluetest : MonoBehaviour
             {
                 if (num < 10)
                 {
-                    PlayerPrefs.SetInt("usertype4_0", 0);
+                    PlayerPrefs.SetInt(ShareClass.USERTYPE4_0, 0);
                 }
             }
             else
@@ -39,7 +39,7 @@ public class cheluetest : MonoBehaviour
             }
         }
         catch {
-            PlayerPrefs.SetString("Contry", str.ToLower());
+            PlayerPrefs.SetString(ShareClass.CONTRY, str.ToLower());
             testEvent.Gaevent("国家:" + str.ToLower());
             // Off-device and outside test mode, only the country is stored; no test groups are
             // rolled.
@@ -47,30 +47,30 @@ public class cheluetest : MonoBehaviour
             {
                 return;
             }
-            PlayerPrefs.DeleteKey("discounttype4_6");
+            PlayerPrefs.DeleteKey(ShareClass.DISCOUNTTYPE4_6);
             // kk is 0 to 99, so kk % 4 gives groups 0 to 3 that are close to even.
             int kk = Random.Range(0, 100);
             if (NewCelue.single.IsTestWordContry())
             {
                 int aa = kk % 4;
-                PlayerPrefs.SetInt("wordtest4_8", aa);
+                PlayerPrefs.SetInt(ShareClass.WORDTEST4_8, aa);
             }
            
             if (str.ToLower() == "in")
             {
-                PlayerPrefs.DeleteKey("discounthinttime4_4");
+                PlayerPrefs.DeleteKey(ShareClass.DISCOUNTHINTTIME);
                 int aa = kk % 2;
-                PlayerPrefs.SetInt("discounttype4_6", aa);
+                PlayerPrefs.SetInt(ShareClass.DISCOUNTTYPE4_6, aa);
                 kk = Random.Range(0, 1000);
                 aa = kk % 4;
-                PlayerPrefs.SetInt("indiatest4_7", aa);
+                PlayerPrefs.SetInt(ShareClass.INDIATEST4_7, aa);
             }
         
             if (str.ToLower() == "ca" || str.ToLower() == "gb")
             {
                 kk = Random.Range(0, 1000);
                 int aa = kk % 2;
-                PlayerPrefs.SetInt("testluckwheel4_7", aa);
+                PlayerPrefs.SetInt(ShareClass.LUCKWHEEL4_7, aa);
             }
        
         }

@@ -35,7 +35,7 @@ public class cheshiEvent : MonoBehaviour
         int min = secs / 60;
         int sc = secs % 60;
 
-        content.text = string.Format("slipping num:{0}",PlayerPrefs.GetInt("skiplevelnum4_4"));
+        content.text = string.Format("slipping num:{0}",PlayerPrefs.GetInt(ShareClass.SKIPLEVELNUM4_4));
         testEvent.strlist.Clear();
     }
 
