@@ -48,29 +48,29 @@ public class cheluetest : MonoBehaviour
                 return;
             }
             PlayerPrefs.DeleteKey(ShareClass.DISCOUNTTYPE4_6);
-            // kk is 0 to 99, so kk % 4 gives groups 0 to 3 that are close to even.
-            int kk = Random.Range(0, 100);
+            // roll is 0 to 99, so roll % 4 gives groups 0 to 3 that are close to even.
+            int roll = Random.Range(0, 100);
             if (NewCelue.single.IsTestWordContry())
             {
-                int aa = kk % 4;
-                PlayerPrefs.SetInt(ShareClass.WORDTEST4_8, aa);
+                int group = roll % 4;
+                PlayerPrefs.SetInt(ShareClass.WORDTEST4_8, group);
             }
            
             if (str.ToLower() == "in")
             {
                 PlayerPrefs.DeleteKey(ShareClass.DISCOUNTHINTTIME);
-                int aa = kk % 2;
-                PlayerPrefs.SetInt(ShareClass.DISCOUNTTYPE4_6, aa);
-                kk = Random.Range(0, 1000);
-                aa = kk % 4;
-                PlayerPrefs.SetInt(ShareClass.INDIATEST4_7, aa);
+                int group = roll % 2;
+                PlayerPrefs.SetInt(ShareClass.DISCOUNTTYPE4_6, group);
+                roll = Random.Range(0, 1000);
+                group = roll % 4;
+                PlayerPrefs.SetInt(ShareClass.INDIATEST4_7, group);
             }
         
             if (str.ToLower() == "ca" || str.ToLower() == "gb")
             {
-                kk = Random.Range(0, 1000);
-                int aa = kk % 2;
-                PlayerPrefs.SetInt(ShareClass.LUCKWHEEL4_7, aa);
+                roll = Random.Range(0, 1000);
+                int group = roll % 2;
+                PlayerPrefs.SetInt(ShareClass.LUCKWHEEL4_7, group);
             }
        
         }
