@@ -45,7 +45,7 @@ public class cheshiEvent : MonoBehaviour
 
         panl.SetActive(zhankf);
 
-        zk.text = zhankf == true ? "关闭" : "展开";
+        zk.text = zhankf ? "关闭" : "展开";
     }
 
     /// <summary>
@@ -53,8 +53,7 @@ public class cheshiEvent : MonoBehaviour
     /// </summary>
     public void setStr(string str)
     {
-        string ss = content.text;
-        if (string.Empty != ss)
+        if (string.Empty != content.text)
         {
             content.text = content.text + "\n"+str;
         }
