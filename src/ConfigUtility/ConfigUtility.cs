@@ -114,30 +114,30 @@ namespace ConfigUtility
         /// </summary>
         string getLocalConfig()
         {
-            JSONObject jsobj = new JSONObject();
-            JSONObject facebookbanner = new JSONObject();
-            facebookbanner.AddField("type", "facebook");
-            facebookbanner.AddField("id", fbbanner);
-            jsobj.Add(facebookbanner);
-            facebookbanner = new JSONObject();
-            facebookbanner.AddField("type", "google");
-            facebookbanner.AddField("id", BannerADID[0]);
-            jsobj.Add(facebookbanner);
+            JSONObject entries = new JSONObject();
+            JSONObject entry = new JSONObject();
+            entry.AddField("type", "facebook");
+            entry.AddField("id", fbbanner);
+            entries.Add(entry);
+            entry = new JSONObject();
+            entry.AddField("type", "google");
+            entry.AddField("id", BannerADID[0]);
+            entries.Add(entry);
             JSONObject bannerpriority = new JSONObject();
             bannerpriority.AddField("type", "priority");
-            bannerpriority.AddField("ad", jsobj);
-            jsobj = new JSONObject();
-            facebookbanner = new JSONObject();
-            facebookbanner.AddField("type", "facebook");
-            facebookbanner.AddField("id", fbinter);
-            jsobj.Add(facebookbanner);
-            facebookbanner = new JSONObject();
-            facebookbanner.AddField("type", "google");
-            facebookbanner.AddField("id", InterADID[0]);
-            jsobj.Add(facebookbanner);
+            bannerpriority.AddField("ad", entries);
+            entries = new JSONObject();
+            entry = new JSONObject();
+            entry.AddField("type", "facebook");
+            entry.AddField("id", fbinter);
+            entries.Add(entry);
+            entry = new JSONObject();
+            entry.AddField("type", "google");
+            entry.AddField("id", InterADID[0]);
+            entries.Add(entry);
             JSONObject interpriority = new JSONObject();
             interpriority.AddField("type", "priority");
-            interpriority.AddField("ad", jsobj);
+            interpriority.AddField("ad", entries);
             JSONObject reward = new JSONObject();
             reward.AddField("type", "google");
             reward.AddField("id", RewardADID);
@@ -158,8 +158,8 @@ namespace ConfigUtility
         /// </summary>
         private void initialConfigUtility(AndroidJavaObject activity)
         {
-            AndroidJavaClass ConfigUtility = new AndroidJavaClass("com.utility.ConfigUtility");
-            AndroidJavaObject instance = ConfigUtility.CallStatic<AndroidJavaObject>("getInstance");
+            AndroidJavaClass configUtility = new AndroidJavaClass("com.utility.ConfigUtility");
+            AndroidJavaObject instance = configUtility.CallStatic<AndroidJavaObject>("getInstance");
             AndroidJavaObject list = new AndroidJavaObject("java.util.ArrayList");
             AndroidJavaObject googleParser = new AndroidJavaObject("com.utility.ad.google.GoogleAdAdParser");
             list.Call<bool>("add", googleParser);
