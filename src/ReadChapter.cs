@@ -5,7 +5,7 @@ using UnityEngine;
 public class ReadChapter : MonoBehaviour {
     public static List<String> pagename = new List<string>();
     public static List<String> packname = new List<string>();
-    static string[] Langue= {
+    static string[] ChapterFiles= {
         "English/English_chapter",
         "German/de_chapters",
         "French/fr_chapters",
@@ -18,7 +18,7 @@ public class ReadChapter : MonoBehaviour {
 
         packname.Clear();
         pagename.Clear();
-        TextAsset bindata = Resources.Load(Langue[ShareClass.languageNow]) as TextAsset;
+        TextAsset bindata = Resources.Load(ChapterFiles[ShareClass.languageNow]) as TextAsset;
         string text = bindata.text;  
 
         string[] line=text.Split(new char[]{'\r','\n'}, System.StringSplitOptions.RemoveEmptyEntries);       
