@@ -36,23 +36,23 @@ public class Splash : MonoBehaviour {
 
 		ShareClass.Theme = PlayerPrefs.GetInt (ShareClass.THEMETYPE);
         
-        string name;
+        string sceneName;
 
 		if (ShareClass.Theme==0) {
 
 			obj [0].SetActive (false);
 			obj [1].SetActive (true);
 			bjim.sprite = bj;
-			name="Start";
+			sceneName="Start";
 
 		}else{
 
-			name= "Start2";
+			sceneName= "Start2";
 
 		}
 		ShareClass.languageNow=PlayerPrefs.GetInt (ShareClass.LANGUAGE);
 		Daily.isdadly ();
-		async = SceneManager.LoadSceneAsync(name);
+		async = SceneManager.LoadSceneAsync(sceneName);
 		async.allowSceneActivation = false;
        }
 	IEnumerator Init(){
