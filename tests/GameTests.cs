@@ -14,7 +14,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job, through the game's own code as the host joins it, then the rules they rest on.
+/// One test for each thing the game does, through its own code as the host joins it, then the rules
+/// those rest on.
 /// </summary>
 public class GameTests
 {
